@@ -181,7 +181,7 @@ namespace NationalInstruments.SensorLibrary.SourceModel
         /// </summary>
         protected virtual void OnSensorTypesChanged(SensorType newSensorType, SensorSubType newSensorSubType)
         {
-            if (newSensorType == SensorType.Undefined || newSensorSubType == SensorSubType.Undefined)
+            if (newSensorType == SensorType.None || newSensorSubType == SensorSubType.None)
                 return;
 
             // It is a new Sensor

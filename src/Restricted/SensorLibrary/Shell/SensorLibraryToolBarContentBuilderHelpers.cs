@@ -13,6 +13,6 @@ namespace NationalInstruments.Restricted.SensorLibrary.Shell
         /// </summary>
         public static IDisposable AddSensorLibraryToolBarContent(this ICommandPresentationContext context)
             => (context as CommandContentBuilder)?.AddRootContentBuilder(
-                new SensorLibraryToolBarContentBuilder(SensorLibraryToolWindow.IdGuid));
+                new SensorLibraryToolBarContentBuilder(NationalInstruments.SensorLibrary.Shell.SensorLibraryToolWindowType.SensorLibraryToolWindowTypeId));
     }
 }

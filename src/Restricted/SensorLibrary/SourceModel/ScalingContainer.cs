@@ -258,10 +258,10 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
             {
                 // Any existing scaling is removed first so the container never holds two
                 // components, since Scaling reads only the first.
-                this.RemoveComponent(this.Scaling);
+                this.RemoveComponent((Element)this.Scaling);
             }
 
-            this.AddComponent(scaling);
+            this.AddComponent((Element)scaling);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
     /// <summary>
     /// Represents a collection of ISensorCollection.
     /// </summary>
-    internal sealed class SensorLibraryDefinition : Definition, ISensorLibraryDefinition
+    internal sealed class SensorLibraryDefinition : Definition, ISensorCollection
     {
         /// <summary>
         /// Used both as the XML element name and in the parser factory attribute, so the two must
@@ -57,7 +57,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         /// <value>
         /// The name of the element.
         /// </value>
-        public override XName XmlElementName { get { return XName.Get(ModelName, SourceModelHelper.ModelPreUri); } }
+        public override XName XmlElementName { get { return XName.Get(ModelName, SensorLibraryNamespaceSchema.ParsableNamespaceName); } }
 
         /// <summary>
         /// Creates the batch rules.
@@ -79,7 +79,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         /// <returns>
         /// The SensorLibraryDefinition just created.
         /// </returns>
-        [XmlParserFactoryMethod(ModelName, SourceModelHelper.ModelPreUri)]
+        [XmlParserFactoryMethod(ModelName, SensorLibraryNamespaceSchema.ParsableNamespaceName)]
         public static SensorLibraryDefinition Create(IElementCreateInfo elementCreateInfo)
         {
             // The constructor is private; Create is the only way to build an instance, and

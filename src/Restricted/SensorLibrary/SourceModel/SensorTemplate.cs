@@ -167,7 +167,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         /// Creates an instance of <see cref="SensorTemplate"/>.
         /// </summary>
         /// <param name="elementCreateInfo">The creation info object for this <see cref="SensorTemplate"/> instance.</param>
-        [XmlParserFactoryMethod(ModelName, SchemaConstants.SensorLibraryModelDocument)]
+        [XmlParserFactoryMethod(ModelName, SensorLibraryNamespaceSchema.ParsableNamespaceName)]
         public static SensorTemplate Create(IElementCreateInfo elementCreateInfo)
         {
             // This overload adds no scaling container. Callers such as Clone and the JSON reader
@@ -353,7 +353,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
 
         public override IEnumerable<Element> Components => _ownerComponents ?? OwnerComponentCollection.EmptyComponents;
 
-        public override XName XmlElementName => XName.Get(ModelName, SchemaConstants.SensorLibraryModelDocument);
+        public override XName XmlElementName => XName.Get(ModelName, SensorLibraryNamespaceSchema.ParsableNamespaceName);
 
         // This method overrides on base class to set to dynamic property support class.
         public override bool TrySetValue(PropertySymbol symbol, object value)

@@ -21,7 +21,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         {
         }
 
-        internal SensorTypeConstraints(PhysicalMeasurement validPhysicalMeasurement, Unit[] validUnits) : this(validPhysicalMeasurement, validUnits, ExcitationType.None)
+        internal SensorTypeConstraints(PhysicalMeasurement validPhysicalMeasurement, params Unit[] validUnits) : this(validPhysicalMeasurement, validUnits, ExcitationType.None)
         {
         }
 

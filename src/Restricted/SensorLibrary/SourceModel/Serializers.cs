@@ -422,8 +422,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         }
 
         /// <summary>
-        /// Stores a ScalingType by name. Unlike the other enum serializers, it uses Millivolt
-        /// rather than None as the value that counts as unset.
+        /// Stores a ScalingType by name, with ScalingType.None treated as unset.
         /// </summary>
         private class ScalingTypeSerializerImplementation : BaseSensorLibraryPropertySerializer
         {
@@ -441,10 +440,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
 
             public override bool IsSet(NationalInstruments.DynamicProperties.SerializablePropertySymbol symbol, Element element, object currentValue, object defaultValue)
             {
-                // ScalingType.Millivolt is treated as unset. The IsSet result is therefore tied to
-                // this specific member, and it must be kept in step if the default scaling
-                // changes.
-                return (ScalingType)currentValue != ScalingType.Millivolt;
+                return (ScalingType)currentValue != ScalingType.None;
             }
 
             /// <summary>
