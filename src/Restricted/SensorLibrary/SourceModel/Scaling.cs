@@ -149,9 +149,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         {
             ISensorPropertySymbol[] spSymbols = null;
 
-            // ScalingType.None maps to null, so TryGetValue succeeds with a null array; calling
-            // Contains on it would throw, so the mapping entry for None governs what this returns.
-            if (!_scalingTypeSymbolMapping.TryGetValue(ScalingType, out spSymbols))
+            // ScalingType.None maps to null: that kind has no parameters, so no symbol is valid.
+            if (!_scalingTypeSymbolMapping.TryGetValue(ScalingType, out spSymbols) || spSymbols == null)
             {
                 return false;
             }

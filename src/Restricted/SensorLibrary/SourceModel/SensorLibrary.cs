@@ -520,9 +520,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         {
             var name = scopes.First();
             var collection = sensor as ISensorCollection;
-            // The collection check runs only when the name is non-empty. An empty name on a
-            // non-collection passes this check and fails at the dereference below.
-            if (!string.IsNullOrEmpty(name) && collection == null)
+            // A name can only continue below a collection.
+            if (collection == null)
             {
                 throw new SensorLibraryException(LocalizedStrings.ErrorMissingSensorCollectionOrSensor);
             }

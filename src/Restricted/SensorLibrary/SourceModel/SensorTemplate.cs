@@ -415,7 +415,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
             // keeps exactly the source values.
             foreach (KeyValuePair<PropertySymbol, object> keyValuePair in AllSetPropertyValues)
             {
-                if (Equals(SensorPropertySymbols.UserPropertiesSymbol, keyValuePair.Key))
+                if (Equals(SensorPropertySymbols.UserPropertiesSymbol.PropertySymbol, keyValuePair.Key))
                 {
                     // User properties are cloned rather than copied, so edits to the clone do not
                     // reach the source. Every other value is assigned as it stands.
