@@ -93,19 +93,31 @@ namespace NationalInstruments.SourceModel.Persistence
         /// </summary>
         private static void PrepareAssembly(Assembly assembly)
         {
-            if (!_preparedAssemblies.Add(assembly))
+            lock (_preparedAssemblies)
             {
-                return;
-            }
-            foreach (var type in LoadableTypes(assembly).Where(HoldsPropertySymbols))
-            {
-                RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                if (_preparedAssemblies.Add(assembly))
+                {
+                    foreach (var type in LoadableTypes(assembly).Where(HoldsPropertySymbols))
+                    {
+                        RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                    }
+                }
             }
         }
 
-        private static bool HoldsPropertySymbols(Type type) =>
-            !type.IsGenericTypeDefinition && type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly)
-                .Any(field => IsSymbol(field.FieldType) || field.FieldType.GetProperties().Any(property => IsSymbol(property.PropertyType)));
+        /// <summary>False also for a type whose fields name types that cannot load here.</summary>
+        private static bool HoldsPropertySymbols(Type type)
+        {
+            try
+            {
+                return !type.IsGenericTypeDefinition && type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly)
+                    .Any(field => IsSymbol(field.FieldType) || field.FieldType.GetProperties().Any(property => IsSymbol(property.PropertyType)));
+            }
+            catch (Exception exception) when (exception is FileNotFoundException || exception is TypeLoadException)
+            {
+                return false;
+            }
+        }
 
         private static bool IsSymbol(Type type) => typeof(PropertySymbol).IsAssignableFrom(type);
 

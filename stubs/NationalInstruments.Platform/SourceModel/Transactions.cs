@@ -136,6 +136,7 @@ namespace NationalInstruments.SourceModel
     internal sealed class SourceFileTransactionManager : ITransactionManager
     {
         /// <summary>True while items are undone or redone, so that their changes are not recorded again.</summary>
+        [ThreadStatic]
         private static bool _replaying;
 
         private readonly List<Transaction> _undoHistory = new List<Transaction>();

@@ -228,15 +228,18 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
                 trans.Commit();
             }
 
-            // If SaveContent throws here, neither rollback runs. The sensor then stays detached
-            // from its library and stays owned by the export definition.
-            SaveContent(exportSourceFile, fileName);
-
-            // Undo the export copy first, then the removal from the library, so the sensor goes
-            // back under its original owner. Each rollback reverts only the most recent committed
-            // transaction of its own source file.
-            exportSourceFile.TransactionManager.RollbackLastCommittedTransaction();
-            sourceFile.TransactionManager.RollbackLastCommittedTransaction();
+            try
+            {
+                SaveContent(exportSourceFile, fileName);
+            }
+            finally
+            {
+                // Undo the export copy first, then the removal from the library, so the sensor goes
+                // back under its original owner, also when the save fails. Each rollback reverts
+                // only the most recent committed transaction of its own source file.
+                exportSourceFile.TransactionManager.RollbackLastCommittedTransaction();
+                sourceFile.TransactionManager.RollbackLastCommittedTransaction();
+            }
         }
 
         /// <inheritdoc/>
