@@ -32,9 +32,9 @@ namespace NationalInstruments.Composition
     }
 
     /// <summary>
-    /// Builds a MEF container over the part types of the given assemblies and exports itself as
-    /// ICompositionHost. Where some types of an assembly cannot load (WPF types on a machine
-    /// without WPF), the types that do load are taken.
+    /// Builds a MEF container over the part types of the given assemblies and of the host's own
+    /// assembly, and exports itself as ICompositionHost. Where some types of an assembly cannot
+    /// load (WPF types on a machine without WPF), the types that do load are taken.
     /// </summary>
     public sealed class CompositionHost : ICompositionHost, IDisposable
     {
@@ -42,7 +42,7 @@ namespace NationalInstruments.Composition
 
         public CompositionHost(params Assembly[] assemblies)
         {
-            var catalog = new AggregateCatalog(assemblies.Select(assembly => new TypeCatalog(LoadableTypes(assembly))));
+            var catalog = new AggregateCatalog(assemblies.Append(typeof(CompositionHost).Assembly).Distinct().Select(assembly => new TypeCatalog(LoadableTypes(assembly))));
             _container = new CompositionContainer(catalog, CompositionOptions.DisableSilentRejection);
             _container.ComposeExportedValue<ICompositionHost>(this);
         }

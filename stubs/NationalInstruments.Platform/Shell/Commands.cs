@@ -187,9 +187,4 @@ namespace NationalInstruments.Shell
     {
         ICommandSourceEx FindCommandSource(ICommandEx command, DocumentEditSite editSite, bool show);
     }
-
-    public static class NIMessageBox
-    {
-        public static void Show(string message) => System.Windows.MessageBox.Show(message);
-    }
 }

@@ -1,6 +1,8 @@
 // Stand-in for the host platform: NationalInstruments.SourceModel.Envoys' storage prompts.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Microsoft.Win32;
 using NationalInstruments.Shell;
 
 namespace NationalInstruments.SourceModel.Envoys
@@ -43,5 +45,22 @@ namespace NationalInstruments.SourceModel.Envoys
     public interface IStorageManager
     {
         void PromptForStorageName(PromptForStorageNameOptions options, PlatformDispatcher dispatcher, Action<IEnumerable<FileStreamInfo>, Exception> completed);
+    }
+
+    /// <summary>Asks for file names with the standard open and save dialogs.</summary>
+    public sealed class FileDialogStorageManager : IStorageManager
+    {
+        public void PromptForStorageName(PromptForStorageNameOptions options, PlatformDispatcher dispatcher, Action<IEnumerable<FileStreamInfo>, Exception> completed)
+        {
+            FileDialog dialog = options.PromptForOpen
+                ? new OpenFileDialog { Multiselect = options.MultiSelect }
+                : new SaveFileDialog();
+            dialog.Title = options.Title;
+            dialog.InitialDirectory = options.InitialDirectory;
+            dialog.FileName = options.InitialFileName;
+            dialog.Filter = options.Pattern;
+            var chosen = dialog.ShowDialog() == true ? dialog.FileNames : Array.Empty<string>();
+            completed(chosen.Select(fileName => new FileStreamInfo(fileName)).ToList(), null);
+        }
     }
 }

@@ -3,6 +3,7 @@
 // there is no docking, menu, toolbar or rendering machinery.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -67,6 +68,13 @@ namespace NationalInstruments.Shell
     public interface IDocumentManager
     {
         Project ActiveProject { get; }
+    }
+
+    /// <summary>The host's document manager: its active project stores files through the host's file prompts.</summary>
+    [Export(typeof(IDocumentManager))]
+    public sealed class DocumentManager : IDocumentManager
+    {
+        public Project ActiveProject { get; } = new Project(new FileDialogStorageManager());
     }
 
     public sealed class Project

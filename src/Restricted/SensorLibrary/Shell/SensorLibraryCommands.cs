@@ -100,7 +100,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.Shell
         internal static readonly ICommandEx AddSensorCommand = new ShellRelayCommand(
             (parameter, host, site) =>
             {
-                NIMessageBox.Show(@"Sorry but the ""AddSensorCommand"" is not implemented yet");
+                var addCollection = false;
+                AddSensorOrCollection(host, parameter, addCollection);
             },
             (parameter, host, site) =>
             {
@@ -124,7 +125,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.Shell
         internal static readonly ICommandEx RemoveSensorCommand = new ShellRelayCommand(
             (parameter, host, site) =>
             {
-                NIMessageBox.Show(@"Sorry but the ""RemoveSensorCommand"" is not implemented yet");
+                RemoveSensorOrCollection(host, parameter);
             },
             (parameter, host, site) =>
             {
@@ -349,25 +350,21 @@ namespace NationalInstruments.Restricted.SensorLibrary.Shell
                 return;
             }
 
-            if (addCollection)
-            {
-                // The unique name is taken against the parent before the collection is created, so
-                // a new collection does not clash with a sibling's name.
-                var name = SourceModelHelper.GetUniqueName(parentSensorCollection, typeof(ISensorCollection));
-                var customSensorLibrary = host.GetSharedExportedValue<ISensorLibrary>() as Restricted.SensorLibrary.SourceModel.SensorLibrary;
-                var sensorCollection = customSensorLibrary.CreateSensorCollection(name);
+            // The unique name is taken against the parent before the collection or sensor is
+            // created, so it does not clash with a sibling's name.
+            var name = SourceModelHelper.GetUniqueName(parentSensorCollection, addCollection ? typeof(ISensorCollection) : typeof(ISensor));
+            var customSensorLibrary = host.GetSharedExportedValue<ISensorLibrary>() as Restricted.SensorLibrary.SourceModel.SensorLibrary;
+            // A new sensor is of type Custom; with an empty subtype the factory makes it Custom too.
+            var sensorOrCollection = addCollection
+                ? customSensorLibrary.CreateSensorCollection(name)
+                : customSensorLibrary.GetSensorForContainer(customSensorLibrary.CreateSensorContainer(name, "Custom", string.Empty));
 
-                // The add goes in a User transaction on the custom sensors scope. That is the
-                // scope the undo and redo commands read, so the new collection can be undone.
-                using (var transaction = customSensorLibrary.GetTransactionManager(customSensorLibrary.CustomSensorsRootScope).BeginTransaction("Add SensorCollection", TransactionPurpose.User))
-                {
-                    parentSensorCollection.Add(sensorCollection);
-                    transaction.Commit();
-                }
-            }
-            else
+            // The add goes in a User transaction on the custom sensors scope. That is the
+            // scope the undo and redo commands read, so the new item can be undone.
+            using (var transaction = customSensorLibrary.GetTransactionManager(customSensorLibrary.CustomSensorsRootScope).BeginTransaction(addCollection ? "Add SensorCollection" : "Add Sensor", TransactionPurpose.User))
             {
-                NIMessageBox.Show(@"Sorry but the ""AddSensorCommand"" is not implemented yet");
+                parentSensorCollection.Add(sensorOrCollection);
+                transaction.Commit();
             }
         }
 
@@ -471,9 +468,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.Shell
             // The folder of the first chosen path is remembered for the rest of the session. It
             // becomes the starting folder of the next export or import dialog.
             _selectedExportFolder = SourceModelHelper.GetValidPath(LongPath.GetDirectoryName(fileInfos.First().StorageName));
-            // The saved file keeps the name built from the sensor name and UTC date. Only the
-            // folder comes from the dialog, so a name typed by the user there is not used.
-            fileName = LongPath.Combine(_selectedExportFolder, fileName);
+            // The file is written to the path the prompt answers, with the name the user chose there.
+            fileName = fileInfos.First().StorageName;
 
             // export if we have a save file name
             var qualifiedName = sensor.QualifiedName;

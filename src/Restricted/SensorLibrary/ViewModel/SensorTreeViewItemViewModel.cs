@@ -164,21 +164,17 @@ namespace NationalInstruments.Restricted.SensorLibrary.ViewModel
         private ITransactionManager GetTransactionManager() => Element.ElementServices.GetTransactionServices().TransactionManager;
 
         /// <summary>
-        /// A collection's name is made unique among its own sub-sensors; a leaf's name among its
-        /// parent's; a parentless leaf keeps the name as given.
+        /// A collection's name, like a leaf's, is made unique among its parent's sub-sensors; an
+        /// item without a parent keeps the name as given.
         /// </summary>
         private string GetUniqueName(string defaultName)
         {
-            var sensorCollection = Sensor as ISensorCollection;
-            if (sensorCollection == null)
+            var parentViewModel = Parent as SensorTreeViewItemViewModel;
+            if (parentViewModel == null)
             {
-                var parentViewModel = Parent as SensorTreeViewItemViewModel;
-                if (parentViewModel == null)
-                {
-                    return defaultName;
-                }
-                sensorCollection = (ISensorCollection)parentViewModel.Sensor;
+                return defaultName;
             }
+            var sensorCollection = (ISensorCollection)parentViewModel.Sensor;
             return SourceModelHelper.GetUniqueName(sensorCollection, defaultName);
         }
     }
