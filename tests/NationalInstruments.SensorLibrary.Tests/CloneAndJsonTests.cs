@@ -68,6 +68,8 @@ namespace NationalInstruments.SensorLibrary.Tests
             Assert.Equal("Sensor 3", SourceModelHelper.GetUniqueName(lab, typeof(ISensor)));
             Assert.Equal("Sensor Collection", SourceModelHelper.GetUniqueName(lab, typeof(ISensorCollection)));
             Assert.Equal("Sub 1", SourceModelHelper.GetUniqueName(lab, "Sub"));
+            library.CreateSensor(Custom("Lab", "+5 V"), "Electrical", "Voltage");
+            Assert.Equal("+5 V 1", SourceModelHelper.GetUniqueName(lab, "+5 V"));
         }
 
         [Fact]

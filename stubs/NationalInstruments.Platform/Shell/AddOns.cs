@@ -16,7 +16,7 @@ namespace NationalInstruments.Shell.AddOns
         public void UpdateCommands(CommandContentBuilder commands) => _commands = commands;
 
         public ICommandSourceEx FindCommandSource(ICommandEx command, bool show) =>
-            _commands?.Commands.Where(item => CommandHelpers.AreEqual(command, item)).Select(item => new ShellCommandInstance(item)).FirstOrDefault();
+            _commands?.CommandInstances.FirstOrDefault(item => CommandHelpers.AreEqual(command, item.Command));
     }
 }
 

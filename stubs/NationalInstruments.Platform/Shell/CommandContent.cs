@@ -61,7 +61,10 @@ namespace NationalInstruments.Shell
         public IEnumerable<object> CommandContents => _root.Content;
 
         /// <summary>Every command added, at any depth.</summary>
-        public IEnumerable<ICommandEx> Commands => CommandsIn(_root.Content);
+        public IEnumerable<ICommandEx> Commands => CommandInstances.Select(instance => instance.Command);
+
+        /// <summary>Every command added, at any depth, with the parameter it was added with.</summary>
+        public IEnumerable<ShellCommandInstance> CommandInstances => InstancesIn(_root.Content);
 
         public void Add(ShellCommandInstance commandInstance) => _open.Peek().Content.Add(commandInstance);
 
@@ -73,10 +76,10 @@ namespace NationalInstruments.Shell
 
         public IDisposable AddRootContentBuilder(IRootCommandContentBuilder builder) => Open(builder.Command, null);
 
-        private static IEnumerable<ICommandEx> CommandsIn(IEnumerable<object> content) =>
+        private static IEnumerable<ShellCommandInstance> InstancesIn(IEnumerable<object> content) =>
             content.SelectMany(item => item is VisualLayoutCommandContent group
-                ? new[] { group.Command }.Where(command => command != null).Concat(CommandsIn(group.Content))
-                : new[] { ((ShellCommandInstance)item).Command });
+                ? new[] { group.Command }.Where(command => command != null).Select(command => new ShellCommandInstance(command)).Concat(InstancesIn(group.Content))
+                : new[] { (ShellCommandInstance)item });
 
         private IDisposable Open(ICommandEx command, ICommandVisualFactory visualFactory)
         {

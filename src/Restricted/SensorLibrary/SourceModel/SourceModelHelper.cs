@@ -252,20 +252,11 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         #region Private methods
 
         /// <summary>
-        /// Escapes only parentheses. Other regex metacharacters in the text are passed through as
-        /// regex syntax.
+        /// Escapes every regex metacharacter in the text, so the name is matched literally.
         /// </summary>
         private static string GetNamePattern(string text)
         {
-            string regexSpecialCharacters = "()";
-
-            string result = text;
-            foreach (char specialCharacter in regexSpecialCharacters)
-            {
-                string regularExpressionChar = "\\" + specialCharacter;
-                result = result.Replace(specialCharacter.ToString(CultureInfo.InvariantCulture), regularExpressionChar);
-            }
-            return result;
+            return Regex.Escape(text);
         }
 
         #endregion

@@ -333,7 +333,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.ViewModel
                 {
                     dynamic parameterValue = parameter.Parameter;
                     object realValue = GetElement(sensorLibrary, sensor).GetPropertyValue(sensorPropertySymbol.PropertySymbol);
-                    ((ICheckableCommandParameter)parameter).IsChecked = parameterValue == realValue;
+                    ((ICheckableCommandParameter)parameter).IsChecked = Equals(parameterValue, realValue);
                     return false;
                 };
                 var subCommand = new ShellRelayCommand(ShellDocumentCommandHelpers.HandleNoop, subCanExecuteHandler)
