@@ -31,6 +31,9 @@ namespace NationalInstruments.SensorLibrary.Tests
             copyTemplate.ScalingContainer.Scaling.SetSymbolValue(SensorPropertySymbols.GainSymbol, 7.0);
             Assert.Equal("RTD1", sensor.Name);
             AssertDecorated(template);
+
+            library.GetContainerForSensor(copy).SensorSubType = SensorSubType.Thermocouple;
+            Assert.Equal((SensorType.Temperature, SensorSubType.Thermocouple), (copyTemplate.SensorType, copyTemplate.SensorSubType));
         }
 
         [Fact]
@@ -78,6 +81,8 @@ namespace NationalInstruments.SensorLibrary.Tests
             var library = ComposeLibrary();
             var template = library.GetTemplateForSensor(library.CreateSensor(Custom("Lab", "RTD1"), "Temperature", "RTD"));
             Decorate(template);
+            template.AddSymbol(SensorPropertySymbols.ThermocoupleScalingSymbol);
+            template.SetSymbolValue(SensorPropertySymbols.ThermocoupleScalingSymbol, ThermocoupleScaling.K);
 
             var json = ((SensorTemplate)template).ToJsonString();
 
@@ -89,6 +94,7 @@ namespace NationalInstruments.SensorLibrary.Tests
             var read = SensorTemplate.Create(json);
             Assert.Equal(("RTD1", SensorSubType.RTD), (read.Name, read.SensorSubType));
             AssertDecorated(read);
+            Assert.Equal(ThermocoupleScaling.K, read.GetSymbolValue(SensorPropertySymbols.ThermocoupleScalingSymbol));
         }
 
         /// <summary>Gives a template values away from its defaults in each of its parts.</summary>

@@ -53,6 +53,12 @@ namespace NationalInstruments.SensorLibrary.Tests
             CloneAndJsonTests.AssertDecorated(library.GetTemplateForSensor(imported));
             Assert.NotSame(library.GetTemplateForSensor(sensor), library.GetTemplateForSensor(imported));
             Assert.Equal(PhysicalMeasurement.Temperature, library.GetTemplateForSensor(imported).PhysicalMeasurement);
+
+            var collectionFile = Path.Combine(_folder, "Lab.SEN");
+            library.ExportSensor(Custom("Lab"), collectionFile);
+            var collection = (ISensorCollection)library.ImportSensor(collectionFile, Custom("Imports", "Lab 2"));
+            Assert.Equal("Lab 2", collection.Name);
+            Assert.Equal("RTD1", Assert.Single(collection.SubSensorCollection).Name);
         }
 
         [Fact]

@@ -34,6 +34,9 @@ namespace NationalInstruments.SensorLibrary.Tests
             manager.RollbackLastCommittedTransaction();
             Assert.Equal("V1", sensor.Name);
             Assert.Equal((string.Empty, string.Empty, PhysicalMeasurement.Voltage, Unit.Volts), (template.Manufacturer, template.Model, template.PhysicalMeasurement, template.Unit));
+
+            var bare = (Element)SensorTemplate.Create(new ElementCreateInfo(((Element)template).Host));
+            Assert.Equal<object>(SensorSubType.None, bare.GetPropertyValue(SensorPropertySymbols.SensorSubTypeSymbol.PropertySymbol));
         }
 
         [Fact]

@@ -123,7 +123,7 @@ namespace NationalInstruments.SensorLibrary.SourceModel
             set
             {
                 _sensorType = value;
-                OnSensorTypesChanged(_sensorType, _sensorSubType);
+                OnSensorTypesChanged(_sensorType, SensorSubType);
             }
         }
 
@@ -136,7 +136,7 @@ namespace NationalInstruments.SensorLibrary.SourceModel
             set
             {
                 _sensorSubType = value;
-                OnSensorTypesChanged(_sensorType, _sensorSubType);
+                OnSensorTypesChanged(SensorType, _sensorSubType);
             }
         }
 

@@ -339,7 +339,7 @@ namespace NationalInstruments.SensorLibrary.SourceModel
             Element.ExposeAttachedProperty(
                 XName.Get(SensorSubTypeSymbolName, "http://www.sensors.example/SensorLibrary/Model"),
                 SensorSubTypeSerializer,
-                SensorType.None,
+                SensorSubType.None,
                 typeof(SensorSubType),
                 PropertySymbolAttributes.Public,
                 LocalizedStrings.DisplayNameSensorSubTypeSymbol),

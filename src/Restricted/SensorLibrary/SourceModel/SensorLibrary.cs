@@ -729,9 +729,10 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
             {
                 sensor = givenSensor;
 
-                container = this.GetContainerForSensor(sensor);
-                // An imported sensor keeps the template name from its file until it is renamed to
-                // the last identifier of fullName once it has been added.
+                // An imported collection has no container; it is renamed itself.
+                container = sensor as ISensorContainer;
+                // An imported sensor or collection keeps the name from its file until it is renamed
+                // to the last identifier of fullName once it has been added.
                 forceNewName = true;
             }
             else
@@ -750,7 +751,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
                     (sld, s) => sld.Add(s));
                 if (forceNewName)
                 {
-                    container.SensorTemplate.Name = sensorTemplateName;
+                    sensor.Name = sensorTemplateName;
                 }
 
                 return this.GetSensorForContainer(container);
@@ -785,7 +786,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
 
             if (forceNewName)
             {
-                container.SensorTemplate.Name = sensorTemplateName;
+                sensor.Name = sensorTemplateName;
             }
 
             return this.GetSensorForContainer(container);

@@ -247,8 +247,9 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
                 ISensorPropertySymbol symbol = SensorPropertySymbols.GetSymbol(prop.Name);
                 MethodInfo toMethodGeneric = JTokenHelper.MakeMethod(symbol.PropertySymbol.ValueType);
                 object value = toMethodGeneric.Invoke(null, new object[] { prop.Value });
-                // The return value is not checked, so a symbol that does not belong to this type
-                // and subtype is dropped without error.
+                // A symbol that does not belong to this type and subtype was a user-added one, so
+                // it is added again; AddSymbol refuses the symbols the type already provides.
+                sensorTemplate.AddSymbol(symbol);
                 sensorTemplate.SetSymbolValue(symbol, value);
             }
 
@@ -511,8 +512,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
                 return false;
             }
 
-            _userSymbols.Remove(sensorPropertySymbol);
-            return true;
+            return _userSymbols.Remove(sensorPropertySymbol);
         }
 
         /// <inheritdoc/>
@@ -576,7 +576,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         {
             if (ScalingContainer != null)
             {
-                RemoveComponent((Element)scalingContainer);
+                RemoveComponent((Element)ScalingContainer);
             }
 
             AddComponent((Element)scalingContainer);

@@ -15,7 +15,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
 {
     internal static class SourceModelHelper
     {
-        private const string DefaultNamePattern = "({0})([ 0-9]*)";
+        private const string DefaultNamePattern = "^({0})([ 0-9]*)$";
         private const string DefaultNameFormat = "{0} {1}";
         private const string CopyNamePostfix = "Copy";
         private const string CopyNamePostfixFormat = "{0} {1}";
@@ -121,7 +121,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         internal static string GetUniqueName(ISensorCollection sensorCollection, string defaultName)
         {
             string pattern = GetNamePattern(defaultName);
-            // The regex is not anchored, so the base name may appear anywhere in an existing name.
+            // The regex is anchored, so only the base name followed by spaces and digits matches.
             // Group 2 captures the trailing spaces and digits.
             Regex regex = new Regex(String.Format(CultureInfo.InvariantCulture, DefaultNamePattern, pattern));
 

@@ -159,31 +159,34 @@ namespace NationalInstruments.Restricted.SensorLibrary.ViewModel
                     // Honeywell
                     var honeywell = "Honeywell";
                     var loadCell = "Load Cells";
+                    // No sensor type covers load cells, so they are custom sensors; the factory
+                    // makes the empty subtype Custom as well.
+                    var loadCellMeasurementType = "Custom";
 
                     // High Range Tension (Model 123)
                     sensorPath = new QualifiedName(builtInSensorsRootScope, builtInSensorLibraryName,
                         honeywell, loadCell, "High Range Tension (Model 123)");
-                    SensorLibrary.CreateSensor(sensorPath, tempMeasurementType, rtd_System);
+                    SensorLibrary.CreateSensor(sensorPath, loadCellMeasurementType, String.Empty);
 
                     // Low Range Tension (Model 125)
                     sensorPath = new QualifiedName(builtInSensorsRootScope, builtInSensorLibraryName,
                         honeywell, loadCell, "Low Range Tension (Model 125)");
-                    SensorLibrary.CreateSensor(sensorPath, tempMeasurementType, rtd_System);
+                    SensorLibrary.CreateSensor(sensorPath, loadCellMeasurementType, String.Empty);
 
                     // Mid Range Precision (Model 31)
                     sensorPath = new QualifiedName(builtInSensorsRootScope, builtInSensorLibraryName,
                         honeywell, loadCell, "Mid Range Precision (Model 31)");
-                    SensorLibrary.CreateSensor(sensorPath, tempMeasurementType, rtd_System);
+                    SensorLibrary.CreateSensor(sensorPath, loadCellMeasurementType, String.Empty);
 
                     // Precision Low-Profile (Model 41)
                     sensorPath = new QualifiedName(builtInSensorsRootScope, builtInSensorLibraryName,
                         honeywell, loadCell, "Precision Low-Profile (Model 41)");
-                    SensorLibrary.CreateSensor(sensorPath, tempMeasurementType, rtd_System);
+                    SensorLibrary.CreateSensor(sensorPath, loadCellMeasurementType, String.Empty);
 
                     // Subminiature Compression (Model 13)
                     sensorPath = new QualifiedName(builtInSensorsRootScope, builtInSensorLibraryName,
                         honeywell, loadCell, "Subminiature Compression (Model 13)");
-                    SensorLibrary.CreateSensor(sensorPath, tempMeasurementType, rtd_System);
+                    SensorLibrary.CreateSensor(sensorPath, loadCellMeasurementType, String.Empty);
                     builtInSensors.Commit();
                 }
             }
