@@ -98,9 +98,9 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         [XmlParserFactoryMethod("ScalingContainer", "http://sensors.example/SensorLibrary/Model")]
         public static ScalingContainer Create(IElementCreateInfo elementCreateInfo)
         {
-            var newScaling = new ScalingContainer();
-            newScaling.Initialize(elementCreateInfo);
-            return newScaling;
+            var newScalingContainer = new ScalingContainer();
+            newScalingContainer.Initialize(elementCreateInfo);
+            return newScalingContainer;
         }
 
         /// <summary>
@@ -109,12 +109,12 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         /// </summary>
         public static ScalingContainer Create(IElementCreateInfo elementCreateInfo, ScalingType scalingType)
         {
-            var newScaling = new ScalingContainer();
-            newScaling.Initialize(elementCreateInfo);
+            var newScalingContainer = new ScalingContainer();
+            newScalingContainer.Initialize(elementCreateInfo);
             // Set after Initialize, because the setter may create the child Scaling using Host,
             // which Initialize provides.
-            newScaling.ScalingType = scalingType;
-            return newScaling;
+            newScalingContainer.ScalingType = scalingType;
+            return newScalingContainer;
         }
 
         /// <summary>
@@ -135,11 +135,11 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         /// </summary>
         public object Clone()
         {
-            var sensor = ScalingContainer.Create(new ElementCreateInfo(Host));
+            var clonedScalingContainer = ScalingContainer.Create(new ElementCreateInfo(Host));
             var clonedScaling = (IScaling)this.Scaling.Clone();
-            sensor.SetNewScaling(clonedScaling);
+            clonedScalingContainer.SetNewScaling(clonedScaling);
 
-            return sensor;
+            return clonedScalingContainer;
         }
 
         #endregion
@@ -156,16 +156,16 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
                 throw new SensorLibraryException(NationalInstruments.SensorLibrary.Resources.LocalizedStrings.ErrorJSONStringIsNullOrEmpty);
             }
 
-            var newScaling = new ScalingContainer();
+            var newScalingContainer = new ScalingContainer();
 
             JObject jScaling = JObject.Parse(json);
 
             var scaling = NationalInstruments.Restricted.SensorLibrary.SourceModel.Scaling.Create(jScaling[JSONScalingName].Value<string>());
 
-            newScaling.SetNewScaling(scaling);
+            newScalingContainer.SetNewScaling(scaling);
 
 
-            return newScaling;
+            return newScalingContainer;
         }
 
         internal string ToJsonString()

@@ -84,9 +84,9 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         {
             // The constructor is private; Create is the only way to build an instance, and
             // Initialize must run before use.
-            var obj = new SensorLibraryDefinition();
-            obj.Initialize(elementCreateInfo);
-            return obj;
+            var sensorLibraryDefinition = new SensorLibraryDefinition();
+            sensorLibraryDefinition.Initialize(elementCreateInfo);
+            return sensorLibraryDefinition;
         }
 
         /// <summary>
@@ -99,8 +99,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         {
             // The cast throws InvalidCastException if the sensor is not an Element, so only
             // sensors that are model elements can be stored here.
-            var mysensor = (Element)sensor;
-            AddComponent(mysensor, TransactionHints.Visual);
+            var element = (Element)sensor;
+            AddComponent(element, TransactionHints.Visual);
         }
 
         /// <summary>
@@ -123,8 +123,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
             }
 
             // Unlike Add and Remove, this insertion passes no TransactionHints.Visual.
-            var mysensor = (Element)sensor;
-            InsertComponent(index, mysensor);
+            var element = (Element)sensor;
+            InsertComponent(index, element);
         }
 
         /// <summary>
@@ -137,8 +137,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         {
             // Same cast rule as Add; a sensor that is not an Element throws before anything is
             // removed.
-            var mysensor = (Element)sensor;
-            RemoveComponent(mysensor, TransactionHints.Visual);
+            var element = (Element)sensor;
+            RemoveComponent(element, TransactionHints.Visual);
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         {
             // The factory builds an empty library on the same Host, which SourceModelHelper.Clone
             // fills from this instance.
-            return SourceModelHelper.Clone(this, new Func<ISensorCollection>(() => Create(new ElementCreateInfo(Host))));
+            return SourceModelHelper.Clone(this, () => Create(new ElementCreateInfo(Host)));
         }
 
         /// <summary>

@@ -87,8 +87,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
 
         internal string ToJsonString()
         {
-            var stringBulilder = new StringBuilder();
-            using (var jsonTextWriter = new JsonTextWriter(new StringWriter(stringBulilder, CultureInfo.InvariantCulture)))
+            var stringBuilder = new StringBuilder();
+            using (var jsonTextWriter = new JsonTextWriter(new StringWriter(stringBuilder, CultureInfo.InvariantCulture)))
             {
                 jsonTextWriter.WriteStartObject();
                 // Version
@@ -119,7 +119,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
                 jsonTextWriter.WriteEndObject();
             }
 
-            return stringBulilder.ToString();
+            return stringBuilder.ToString();
         }
 
         private void SetPropertyValue<T>(string name, T value)

@@ -763,8 +763,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         {
             public override void Generate(NationalInstruments.DynamicProperties.SerializablePropertySymbol symbol, IElementPropertyGenerator generator, object value)
             {
-                RTDType electricalOutput = (RTDType)value;
-                generator.WriteValue(electricalOutput.ToString());
+                RTDType rtdType = (RTDType)value;
+                generator.WriteValue(rtdType.ToString());
             }
 
             public override bool TryParse(NationalInstruments.DynamicProperties.SerializablePropertySymbol symbol, IElementPropertyParser parser, out object value)
@@ -819,8 +819,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         {
             public override void Generate(NationalInstruments.DynamicProperties.SerializablePropertySymbol symbol, IElementPropertyGenerator generator, object value)
             {
-                ThermocoupleScaling electricalOutput = (ThermocoupleScaling)value;
-                generator.WriteValue(electricalOutput.ToString());
+                ThermocoupleScaling thermocoupleScaling = (ThermocoupleScaling)value;
+                generator.WriteValue(thermocoupleScaling.ToString());
             }
 
             public override bool TryParse(NationalInstruments.DynamicProperties.SerializablePropertySymbol symbol, IElementPropertyParser parser, out object value)
@@ -875,8 +875,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         {
             public override void Generate(NationalInstruments.DynamicProperties.SerializablePropertySymbol symbol, IElementPropertyGenerator generator, object value)
             {
-                ResistanceConfiguration electricalOutput = (ResistanceConfiguration)value;
-                generator.WriteValue(electricalOutput.ToString());
+                ResistanceConfiguration resistanceConfiguration = (ResistanceConfiguration)value;
+                generator.WriteValue(resistanceConfiguration.ToString());
             }
 
             public override bool TryParse(NationalInstruments.DynamicProperties.SerializablePropertySymbol symbol, IElementPropertyParser parser, out object value)
@@ -1011,8 +1011,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
             /// </summary>
             public override bool TryParse(NationalInstruments.DynamicProperties.SerializablePropertySymbol symbol, IElementPropertyParser parser, out object value)
             {
-                var userProperties = SensorLibraryUserProperties.Create(parser.PropertyValue);
-                value = userProperties;
+                value = SensorLibraryUserProperties.Create(parser.PropertyValue);
                 return true;
             }
         }

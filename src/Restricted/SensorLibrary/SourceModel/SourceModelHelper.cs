@@ -45,14 +45,14 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
             }
 
             // Checks direct children first, then searches nested collections.
-            foreach (var sensor1 in sensorCollection.SubSensorCollection)
+            foreach (var subSensor in sensorCollection.SubSensorCollection)
             {
-                if (Equals(sensor1, sensor))
+                if (Equals(subSensor, sensor))
                 {
                     return true;
                 }
 
-                ISensorCollection collection = sensor1 as ISensorCollection;
+                ISensorCollection collection = subSensor as ISensorCollection;
                 if (collection != null)
                 {
                     if (collection.Contains(sensor))
