@@ -17,7 +17,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         static JTokenHelper()
         {
             // The open generic GetValue is found once here; MakeMethod closes it per type.
-            _getInfoMethodInfo = typeof(JTokenHelper).GetMethod(nameof(GetValue), BindingFlags.NonPublic | BindingFlags.Static);
+            _getValueMethodInfo = typeof(JTokenHelper).GetMethod(nameof(GetValue), BindingFlags.NonPublic | BindingFlags.Static);
             _typeJsonArrayToMapper = new Dictionary<Type, Func<JArray, object>>
             {
                     { typeof(double[]), JsonArrayToDoubleVector },
@@ -31,15 +31,15 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         /// </summary>
         internal static MethodInfo MakeMethod(Type type)
         {
-            MethodInfo infoMethod;
-            if (_typeGetValueMethodMapper.TryGetValue(type, out infoMethod))
+            MethodInfo getValueMethod;
+            if (_typeGetValueMethodMapper.TryGetValue(type, out getValueMethod))
             {
-                return infoMethod;
+                return getValueMethod;
             }
 
-            infoMethod = _getInfoMethodInfo.MakeGenericMethod(type);
-            _typeGetValueMethodMapper.Add(type, infoMethod);
-            return infoMethod;
+            getValueMethod = _getValueMethodInfo.MakeGenericMethod(type);
+            _typeGetValueMethodMapper.Add(type, getValueMethod);
+            return getValueMethod;
         }
 
         // Converts a scalar, 1D array, or 2D array of double into a JSON string.
@@ -140,14 +140,13 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
 
         private static object JsonArrayToDoubleVector(JArray jsonArray)
         {
-            var arrayToken = (JToken)jsonArray;
-            return arrayToken.Values<double>().ToArray();
+            return jsonArray.Values<double>().ToArray();
         }
 
         private static object JsonArrayToDoubleMatrix(JArray jsonArray)
         {
             // An empty outer array or an empty first row both give a 0x0 matrix.
-            int outerCount = ((JToken)jsonArray).Children().Count();
+            int outerCount = jsonArray.Children().Count();
             if (outerCount == 0)
             {
                 return new double[0, 0];
@@ -155,7 +154,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
 
             // Column count comes from the first row only. A later longer row overruns the array
             // and throws; a shorter row leaves zeros. [[1,2],[3]] gives {{1,2},{3,0}}.
-            int innerCount = ((JToken)jsonArray).Children().First().Values<double>().Count();
+            int innerCount = jsonArray.Children().First().Values<double>().Count();
             if (innerCount == 0)
             {
                 return new double[0, 0];
@@ -164,12 +163,12 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
             double[,] result = new double[outerCount, innerCount];
 
             int outerCounter = 0;
-            foreach (var ai in ((JToken)jsonArray).Children())
+            foreach (var row in jsonArray.Children())
             {
                 int innerCounter = 0;
-                foreach (double ci in ai.Values<double>())
+                foreach (double value in row.Values<double>())
                 {
-                    result[outerCounter, innerCounter] = ci;
+                    result[outerCounter, innerCounter] = value;
                     innerCounter++;
                 }
                 outerCounter++;
@@ -190,7 +189,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
             return token.Value<T>();
         }
 
-        private static readonly MethodInfo _getInfoMethodInfo;
+        private static readonly MethodInfo _getValueMethodInfo;
         private static readonly Dictionary<Type, MethodInfo> _typeGetValueMethodMapper = new Dictionary<Type, MethodInfo>();
         private static readonly Dictionary<Type, Func<JArray, object>> _typeJsonArrayToMapper;
     }

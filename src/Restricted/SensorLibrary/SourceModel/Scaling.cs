@@ -56,9 +56,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
                 // The stored value is unboxed to ScalingType, so the property must have been set
                 // (by a constructor path or SetAllSymbols) to a ScalingType value before this is
                 // read.
-                var scalingType = (ScalingType)this.GetPropertyValue(SensorPropertySymbols.ScalingTypeSymbol.PropertySymbol);
-
-                return scalingType;
+                return (ScalingType)this.GetPropertyValue(SensorPropertySymbols.ScalingTypeSymbol.PropertySymbol);
             }
 
             set
@@ -362,11 +360,9 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
             // Only values actually set are copied; unset properties fall back to defaults in the
             // clone. SetPropertyValue on the element bypasses the kind check, so stored values of
             // other kinds are copied too.
-            foreach (var element in AllSetPropertyValues)
+            foreach (var keyValuePair in AllSetPropertyValues)
             {
-                var value = element.Value;
-
-                clonedScaling.SetPropertyValue(element.Key, value);
+                clonedScaling.SetPropertyValue(keyValuePair.Key, keyValuePair.Value);
             }
 
             return clonedScaling;
@@ -405,8 +401,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
                     {
                         var ja = jArrayCollection.First();
 
-                        object value = null;
-                        value = JTokenHelper.JsonArrayToArray(ja, sps.PropertySymbol.ValueType);
+                        object value = JTokenHelper.JsonArrayToArray(ja, sps.PropertySymbol.ValueType);
 
                         newScaling.SetSymbolValue(sps, value);
                     }

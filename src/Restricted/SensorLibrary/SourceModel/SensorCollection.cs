@@ -158,10 +158,9 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         {
             get
             {
-                IOwnerComponentCollection ownerComponentCollection = _ownerComponents;
                 // Until the first change the backing collection does not exist, so reads return
                 // the shared empty collection.
-                return ownerComponentCollection ?? OwnerComponentCollection.EmptyComponents;
+                return _ownerComponents ?? OwnerComponentCollection.EmptyComponents;
             }
         }
 

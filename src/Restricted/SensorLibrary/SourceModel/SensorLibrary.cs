@@ -344,7 +344,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         }
 
         /// <summary>
-        /// Craete sensor container.
+        /// Create sensor container.
         /// </summary>
         /// <param name="name">The sensor name.</param>
         /// <param name="sensorType">Sensor type.</param>
@@ -370,8 +370,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
         {
             // SensorTemplate.Create parses the JSON, so malformed input fails before any container
             // is created.
-            ISensorTemplate template = null;
-            template = SensorTemplate.Create(sensorTemplateAsJson);
+            ISensorTemplate template = SensorTemplate.Create(sensorTemplateAsJson);
 
             var container = SensorContainer.Create(new ElementCreateInfo(_host));
             container.SetNewSensorTemplate(template);
@@ -512,8 +511,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
             var collectionOrSensor = sensorCollection.SubSensorCollection.FirstOrDefault(s => name == s.Name);
             // collectionOrSensor may be null here. The recursive call returns it unchanged only
             // when no scopes remain; otherwise the null cast gives null.
-            collectionOrSensor = TryGetSensor(scopes.Skip(1), collectionOrSensor);
-            return collectionOrSensor;
+            return TryGetSensor(scopes.Skip(1), collectionOrSensor);
         }
 
         private static void RemoveSensor(
@@ -582,8 +580,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
             }
 
             var result = sensorCollection.FirstOrDefault(s => scopes.First() == s.Name);
-            result = TryGetSensor(scopes.Skip(1), result);
-            return result;
+            return TryGetSensor(scopes.Skip(1), result);
         }
 
         /// <summary>
@@ -619,8 +616,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
             }
 
             var newScope = scopes.Skip(1);
-            collection = GetSensorCollection(sourceFile, newScope, collection);
-            return collection;
+            return GetSensorCollection(sourceFile, newScope, collection);
         }
 
         /// <summary>

@@ -234,8 +234,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
             sensorTemplate.UserProperties = SensorLibraryUserProperties.Create(userPropertyContainer);
 
             string scaleContainer = jbasicObject[JSONScalingContainerName].Value<string>();
-            IScalingContainer jsonScalingContain = Restricted.SensorLibrary.SourceModel.ScalingContainer.Create(scaleContainer);
-            sensorTemplate.SetNewScalingContainer(jsonScalingContain);
+            IScalingContainer jsonScalingContainer = Restricted.SensorLibrary.SourceModel.ScalingContainer.Create(scaleContainer);
+            sensorTemplate.SetNewScalingContainer(jsonScalingContainer);
 
             var jobj = (JObject)parsedObject[JSONSensorSpecificSymbolsName];
 
@@ -410,7 +410,6 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
             var newScaleContainer = (IScalingContainer)ScalingContainer.Clone();
             sensorTemplate.SetNewScalingContainer(newScaleContainer);
 
-            Element destinationElement = sensorTemplate;
             // Values are written straight to the property store, bypassing the setters. No
             // transaction is recorded and the type constraints are not re-applied, so the copy
             // keeps exactly the source values.
@@ -420,13 +419,11 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
                 {
                     // User properties are cloned rather than copied, so edits to the clone do not
                     // reach the source. Every other value is assigned as it stands.
-                    ISensorLibraryUserProperties newUserProperties = (ISensorLibraryUserProperties)UserProperties.Clone();
-                    sensorTemplate.UserProperties = newUserProperties;
+                    sensorTemplate.UserProperties = (ISensorLibraryUserProperties)UserProperties.Clone();
                     continue;
                 }
 
-                object valueToClone = keyValuePair.Value;
-                destinationElement.SetPropertyValue(keyValuePair.Key, valueToClone);
+                sensorTemplate.SetPropertyValue(keyValuePair.Key, keyValuePair.Value);
             }
 
             // copy the custom symbols and symbol value, if any
@@ -614,8 +611,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.SourceModel
                 {
                     // The cast assumes the excitation symbol is valid for the current pair. Every
                     // mapped pair includes it through the base symbol list.
-                    var excitationSymbol = (ExcitationType)GetSymbolValue(SensorPropertySymbols.ExcitationTypeSymbol);
-                    if (sensorTypeConstraint.ExcitationType != excitationSymbol)
+                    var excitationType = (ExcitationType)GetSymbolValue(SensorPropertySymbols.ExcitationTypeSymbol);
+                    if (sensorTypeConstraint.ExcitationType != excitationType)
                     {
                         SetSymbolValue(SensorPropertySymbols.ExcitationTypeSymbol,
                             sensorTypeConstraint.ExcitationType);
