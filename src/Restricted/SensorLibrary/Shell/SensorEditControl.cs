@@ -86,8 +86,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.Shell
         {
             // DataContext is cast straight to IViewModel, so a DataContext of any other type
             // throws here.
-            var scgea = new SelectionGroupChangedEventArgs(this.DocumentEditSite.ActiveDocumentEditor, new List<IViewModel>() { (IViewModel)DataContext });
-            this.DocumentEditSite.ActiveDocumentEditor.RaiseEvent(scgea);
+            var selectionGroupChangedEventArgs = new SelectionGroupChangedEventArgs(this.DocumentEditSite.ActiveDocumentEditor, new List<IViewModel>() { (IViewModel)DataContext });
+            this.DocumentEditSite.ActiveDocumentEditor.RaiseEvent(selectionGroupChangedEventArgs);
         }
 
         /// <summary>

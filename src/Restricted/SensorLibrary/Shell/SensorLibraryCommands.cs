@@ -181,7 +181,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.Shell
             })
         { UniqueId = @"NI.SensorLibraryCommands:CustomSensorTemplatesRedoCommand", LabelTitle = PlatformFrameworkStrings.DocumentCommands_Redo, SmallImageSource = GetPlatformImage(@"SourceModel/Shell/Images/Redo_16x16.png") };
 
-        internal static readonly ICommandEx RenameSensorCommand = new ShellRelayCommand(OnRenameFile, CanRenameFile)
+        internal static readonly ICommandEx RenameSensorCommand = new ShellRelayCommand(OnRenameSensor, CanRenameSensor)
         {
             UniqueId = @"NI.SensorLibraryCommands:RenameSensorCommand",
             LabelTitle = LocalizedStrings.MenuTitleRenameSensor,
@@ -240,14 +240,14 @@ namespace NationalInstruments.Restricted.SensorLibrary.Shell
                     "Images/ImportSensor_16x16.png")),
         };
 
-        private static bool CanRenameFile(ICommandParameter parameter, ICompositionHost host, DocumentEditSite site)
+        private static bool CanRenameSensor(ICommandParameter parameter, ICompositionHost host, DocumentEditSite site)
         {
             // The parameter is cast directly, so this command is only valid on tree item view
             // models. Any other parameter throws.
             return ((TreeViewControl.ViewModels.TreeViewItemViewModel)parameter.Parameter).CanRename;
         }
 
-        private static void OnRenameFile(ICommandParameter parameter, ICompositionHost host, DocumentEditSite site)
+        private static void OnRenameSensor(ICommandParameter parameter, ICompositionHost host, DocumentEditSite site)
         {
             // The walk starts at the parent of the command target and goes up the visual tree
             // until it reaches the enclosing tree item control, where the inline rename begins.
@@ -323,22 +323,22 @@ namespace NationalInstruments.Restricted.SensorLibrary.Shell
         {
             sensor = default(T);
             // Anything that is not a sensor tree item, including a null Parameter, gives false.
-            if (!(parameter.Parameter is ISensorTreeViewItemViewModel iconTreeViewItemViewModel))
+            if (!(parameter.Parameter is ISensorTreeViewItemViewModel sensorTreeViewItemViewModel))
             {
                 return false;
             }
 
-            if (checkIsAddRemoveRenameAllowed && !iconTreeViewItemViewModel.IsAddRemoveRenameAllowed)
+            if (checkIsAddRemoveRenameAllowed && !sensorTreeViewItemViewModel.IsAddRemoveRenameAllowed)
             {
                 return false;
             }
 
-            if (!(iconTreeViewItemViewModel.Sensor is T))
+            if (!(sensorTreeViewItemViewModel.Sensor is T))
             {
                 return false;
             }
 
-            sensor = (T)iconTreeViewItemViewModel.Sensor;
+            sensor = (T)sensorTreeViewItemViewModel.Sensor;
 
             return true;
         }

@@ -214,11 +214,11 @@ namespace NationalInstruments.Restricted.SensorLibrary.ViewModel
                     SensorLibrary.CreateSensor(sensorPath, myTemp, "Thermocouple");
 
                     // Electrical
-                    var myVoltage = "Electrical";
+                    var myElectrical = "Electrical";
                     sensorPath = new QualifiedName(customSensorsRootScope,
                         customSensorLibraryName,
                         "My Voltage");
-                    SensorLibrary.CreateSensor(sensorPath, myVoltage, "Voltage");
+                    SensorLibrary.CreateSensor(sensorPath, myElectrical, "Voltage");
 
                     customSensors.Commit();
                 }
@@ -299,8 +299,7 @@ namespace NationalInstruments.Restricted.SensorLibrary.ViewModel
             }
 
             // A sensor that is not a collection becomes a leaf item with no children.
-            sensorTreeViewItemViewModel = CreateSensorTreeViewItemViewModel(sensor, isAddRemoveRenameAllowed, parentViewModel);
-            return sensorTreeViewItemViewModel;
+            return CreateSensorTreeViewItemViewModel(sensor, isAddRemoveRenameAllowed, parentViewModel);
         }
 
         private void HandleCreateContextMenu(object sender, RoutedEventArgs e)
@@ -372,9 +371,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.ViewModel
         private static SensorTreeViewItemViewModel CreateSensorTreeViewItemViewModel(ISensor sensor,
             bool isAddRemoveRenameAllowed, SensorTreeViewItemViewModel parentSensorTreeViewItemViewModel)
         {
-            var sensorViewModel = new SensorTreeViewItemViewModel(sensor, isAddRemoveRenameAllowed,
+            return new SensorTreeViewItemViewModel(sensor, isAddRemoveRenameAllowed,
                 parentSensorTreeViewItemViewModel) { IsExpanded = true };
-            return sensorViewModel;
         }
 
         #endregion Private Methods
@@ -497,9 +495,8 @@ namespace NationalInstruments.Restricted.SensorLibrary.ViewModel
         /// <returns>True if the item can be dragged.</returns>
         public bool CanDrag()
         {
-            var viewModel = _treeViewItemViewModel;
             // Dragging follows the same flag, so built-in sensors can never be dragged.
-            return viewModel.IsAddRemoveRenameAllowed;
+            return _treeViewItemViewModel.IsAddRemoveRenameAllowed;
         }
 
         /// <summary>
